@@ -1,5 +1,7 @@
 using CommunityToolkit.Maui;
 using ElnoRa.Helpers;
+using ElnoRa.Services;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 
 namespace ElnoRa;
@@ -20,6 +22,7 @@ public static class MauiProgram
                 fonts.AddFont("OpenSans-SemiBold.ttf", "OpenSansSemiBold");
                 fonts.AddFont("m05.ttf", "AppFont");
             });
+        builder.Services.AddSingleton<MySqlService>();
 
         CrashReporter.Save("MauiProgram", "Building app");
         var app = builder.Build();
