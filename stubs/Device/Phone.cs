@@ -32,7 +32,7 @@ public class Phone
             if (element is Button or ToolbarItem) { Raise(element, "Clicked", element, EventArgs.Empty); return; }
             if (element is View { GestureRecognizers.Count: > 0 } view)
             {
-                foreach (var gesture in view.GestureRecognizers) Raise(gesture, "Tapped", view, new TappedEventArgs(null));
+                foreach (var gesture in view.GestureRecognizers) Raise(gesture, "Tapped", view, new TappedEventArgs());
                 return;
             }
             if (element.Parent is CollectionView { SelectionMode: not SelectionMode.None } list)

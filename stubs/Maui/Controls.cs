@@ -41,7 +41,6 @@ public class View : VisualElement
 
 public class Grid : View { }
 public class VerticalStackLayout : View { }
-public class HorizontalStackLayout : View { }
 public class ScrollView : View { }
 public class Frame : View { }
 
@@ -75,10 +74,7 @@ public class TapGestureRecognizer : Element
     public event EventHandler<TappedEventArgs>? Tapped;
 }
 
-public class TappedEventArgs(object? parameter) : EventArgs
-{
-    public object? Parameter { get; } = parameter;
-}
+public class TappedEventArgs : EventArgs { }
 
 // ── lists ────────────────────────────────────────────
 public enum SelectionMode { None, Single }
@@ -113,17 +109,15 @@ public class CollectionView : View
         get => _selectedItem;
         set
         {
-            var previous = _selectedItem;
             _selectedItem = value;
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(previous, value));
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(value));
         }
     }
 }
 
-public class SelectionChangedEventArgs(object? previous, object? current) : EventArgs
+public class SelectionChangedEventArgs(object? current) : EventArgs
 {
-    public IReadOnlyList<object> PreviousSelection { get; } = previous == null ? [] : [previous];
-    public IReadOnlyList<object> CurrentSelection  { get; } = current == null ? [] : [current];
+    public IReadOnlyList<object> CurrentSelection { get; } = current == null ? [] : [current];
 }
 
 // ── pages, navigation, window, application ───────────
@@ -135,7 +129,6 @@ public interface INavigation
 
 public class Page : VisualElement
 {
-    public string?           Title        { get; set; }
     public List<ToolbarItem> ToolbarItems { get; } = new();
     public INavigation       Navigation   => (INavigation)Parent!;
 }
