@@ -1,5 +1,5 @@
 // Stand-in for MAUI Essentials' storage (its net10.0 build only throws): the app's data folder lies beside the
-// program, and Preferences persist there in a JSON file.
+// program; Preferences persist there in a JSON file, and SecureStorage, the phone's keystore, in another one.
 using System.Text.Json;
 
 namespace Microsoft.Maui.Storage;
@@ -12,20 +12,31 @@ public static class FileSystem
 
 public static class Preferences
 {
-    private static string FilePath => Path.Combine(FileSystem.AppDataDirectory, "preferences.json");
-
-    private static Dictionary<string, string> Read() => File.Exists(FilePath)
-        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))!
-        : new();
+    internal static Dictionary<string, string> Read(string file = "preferences.json")
+    {
+        var path = Path.Combine(FileSystem.AppDataDirectory, file);
+        return File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path))! : new();
+    }
 
     public static string Get(string key, string defaultValue) => Read().GetValueOrDefault(key, defaultValue);
     public static int    Get(string key, int defaultValue)    => int.TryParse(Get(key, ""), out var v) ? v : defaultValue;
     public static void   Set(string key, int value)           => Set(key, value.ToString());
 
-    public static void Set(string key, string value)
+    public static void Set(string key, string value, string file = "preferences.json")
     {
-        var all = Read();
+        var all = Read(file);
         all[key] = value;
-        File.WriteAllText(FilePath, JsonSerializer.Serialize(all));
+        File.WriteAllText(Path.Combine(FileSystem.AppDataDirectory, file), JsonSerializer.Serialize(all));
+    }
+}
+
+public static class SecureStorage
+{
+    public static Task<string?> GetAsync(string key) => Task.FromResult(Preferences.Read("securestorage.json").GetValueOrDefault(key));
+
+    public static Task SetAsync(string key, string value)
+    {
+        Preferences.Set(key, value, "securestorage.json");
+        return Task.CompletedTask;
     }
 }

@@ -19,7 +19,7 @@ public class AppTests
         Preferences.Set(nameof(AppSettings.MySqlPort),     3306);
         Preferences.Set(nameof(AppSettings.MySqlDatabase), "CalsaNex2015");
         Preferences.Set(nameof(AppSettings.MySqlUser),     "elnora");
-        Preferences.Set(nameof(AppSettings.MySqlPassword), password);
+        SecureStorage.SetAsync(nameof(AppSettings.MySqlPassword), password).Wait();
         return new Phone();
     }
 
@@ -46,6 +46,7 @@ public class AppTests
         phone.Type("EntPassword", "elnora");
         phone.Tap("حفظ");
         Assert.Contains("تم حفظ الإعدادات", phone.Screen());
+        Assert.Equal("", Preferences.Get(nameof(AppSettings.MySqlPassword), ""));
         phone.Tap("اختبار الاتصال");
         Assert.Contains("تم الاتصال بنجاح", phone.Screen());
 
@@ -120,6 +121,9 @@ public class AppTests
         Start();
         using var manager = new ConnectionManager();
         var first = await manager.QueryAsync(ConnectionId);
+        Assert.NotEqual("", await manager.QueryAsync(async connection => Convert.ToString(await new MySqlCommand(
+            "SELECT VARIABLE_VALUE FROM information_schema.SESSION_STATUS WHERE VARIABLE_NAME = 'Ssl_cipher'",
+            connection).ExecuteScalarAsync())));
         await using (var admin = new MySqlConnection(AppSettings.MySqlConnectionString))
         {
             await admin.OpenAsync();

@@ -18,7 +18,7 @@ namespace ElnoRa.Config
             $"User ID={MySqlUser};Password={MySqlPassword};" +
             $"Connection Timeout=5;" +          // 5 ثوان بدل 10 لتسريع الفشل
             $"Default Command Timeout=15;" +   // 15 ثانية للأوامر بدل 30
-            $"AllowPublicKeyRetrieval=True;SslMode=None;CharSet=utf8;" +
+            $"AllowPublicKeyRetrieval=True;SslMode=Required;CharSet=utf8;" +
             $"Pooling=True;" +                  // تفعيل Pooling
             $"MinimumPoolSize=1;" +             // الحد الأدنى للـ pool
             $"MaximumPoolSize=5;" +             // الحد الأقصى للـ pool

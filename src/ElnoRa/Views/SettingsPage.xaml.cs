@@ -23,7 +23,8 @@ public partial class SettingsPage : ContentPage
         AppSettings.MySqlPort     = Preferences.Get(nameof(AppSettings.MySqlPort),     AppSettings.MySqlPort);
         AppSettings.MySqlDatabase = Preferences.Get(nameof(AppSettings.MySqlDatabase), AppSettings.MySqlDatabase);
         AppSettings.MySqlUser     = Preferences.Get(nameof(AppSettings.MySqlUser),     AppSettings.MySqlUser);
-        AppSettings.MySqlPassword = Preferences.Get(nameof(AppSettings.MySqlPassword), AppSettings.MySqlPassword);
+        AppSettings.MySqlPassword = SecureStorage.GetAsync(nameof(AppSettings.MySqlPassword)).GetAwaiter().GetResult()
+                                    ?? AppSettings.MySqlPassword;
     }
 
     // ── القيم المدخلة → AppSettings، بعد التحقق منها ──
@@ -49,14 +50,14 @@ public partial class SettingsPage : ContentPage
         return true;
     }
 
-    private void Save_Clicked(object sender, EventArgs e)
+    private async void Save_Clicked(object sender, EventArgs e)
     {
         if (!ApplyEntries()) return;
         Preferences.Set(nameof(AppSettings.MySqlHost),     AppSettings.MySqlHost);
         Preferences.Set(nameof(AppSettings.MySqlPort),     AppSettings.MySqlPort);
         Preferences.Set(nameof(AppSettings.MySqlDatabase), AppSettings.MySqlDatabase);
         Preferences.Set(nameof(AppSettings.MySqlUser),     AppSettings.MySqlUser);
-        Preferences.Set(nameof(AppSettings.MySqlPassword), AppSettings.MySqlPassword);
+        await SecureStorage.SetAsync(nameof(AppSettings.MySqlPassword), AppSettings.MySqlPassword);
         LblStatus.Text = "✅ تم حفظ الإعدادات";
     }
 
